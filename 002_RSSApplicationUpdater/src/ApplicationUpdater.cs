@@ -1,7 +1,7 @@
 #region Includes
 
 using System;
-using TDOL;
+using TheDarkOwlLogger;
 using System.Reflection;
 using System.Diagnostics;
 using System.Data;
@@ -178,7 +178,7 @@ namespace RSSApplicationUpdater
 									index = item.Title.LastIndexOf ("(") + 1;
 									lsindex = item.Title.LastIndexOf (")") + 1;
 
-									string version = item.Title.Substring (index, item.Title.Length - lsindex);
+									string version = item.Title.Substring (index, lsindex - index);
 
 									if (version != null) {
 										if (version.Contains ("(") || version.Contains (")")) {
@@ -212,7 +212,7 @@ namespace RSSApplicationUpdater
 									index = item.Title.LastIndexOf ("{") + 1;
 									lsindex = item.Title.LastIndexOf ("}") + 1;
 
-									string version = item.Title.Substring (index, item.Title.Length - lsindex);
+									string version = item.Title.Substring (index, lsindex - index);
 
 									 if(version != null){
 										if(version.Contains("{") || version.Contains("}")){
@@ -266,7 +266,7 @@ namespace RSSApplicationUpdater
 									index = item.Title.LastIndexOf ("(") + 1;
 									lsindex = item.Title.LastIndexOf (")");
 
-									string version = item.Title.Substring (index, item.Title.Length - lsindex);
+									string version = item.Title.Substring (index, lsindex - index);
 
                                     if (version != null || version.Contains("(")
                                         || version.Contains(")")
@@ -311,7 +311,7 @@ namespace RSSApplicationUpdater
 									index = item.Title.LastIndexOf ("{") + 1;
 									lsindex = item.Title.LastIndexOf ("}") + 1;
 
-									string version = item.Title.Substring (index, item.Title.Length - lsindex);
+									string version = item.Title.Substring (index, lsindex - index);
 									
 									 if(version != null || version.Contains("{") || version.Contains("}")){
 										version = version.Replace("{"," ");
@@ -350,7 +350,7 @@ namespace RSSApplicationUpdater
 									index = item.Title.LastIndexOf ("{") + 1;
 									lsindex = item.Title.LastIndexOf ("}") + 1;
 
-									string version = item.Title.Substring (index, item.Title.Length - lsindex);
+									string version = item.Title.Substring (index, lsindex - index);
 
 									if(version != null || version.Contains("{") || version.Contains("}")){
 										version = version.Replace("{"," ");
@@ -656,8 +656,6 @@ public class UpdateFeedInfo
 
 public class RssFeedCollection : System.Collections.CollectionBase
 {
-	private System.Collections.Generic.List<UpdateFeedInfo> list = new System.Collections.Generic.List<UpdateFeedInfo>();
-
 	/// <summary>
 	/// METHOD <c>Add</c>
 	/// </summary>
@@ -667,7 +665,7 @@ public class RssFeedCollection : System.Collections.CollectionBase
 				UpdateFeedInfo uf = new UpdateFeedInfo();
 				uf.ReleaseState = releasestate;
 				uf.Feed = feed;
-				list.Add(uf);
+				List.Add(uf);
 			}
 		}catch(Exception ex){
 			ApplicationUpdater.errorreport(ex);
@@ -693,9 +691,9 @@ public class RssFeedCollection : System.Collections.CollectionBase
 	public void Remove(string releasestate , string feed  ){
 		try{
 			if(feed != null && releasestate != null){
-				foreach(UpdateFeedInfo uf in this.list.ToArray()){
+				foreach(UpdateFeedInfo uf in new System.Collections.ArrayList(List)){
 					if(uf.Feed == feed || uf.ReleaseState == releasestate ){
-						list.Remove(uf);
+						List.Remove(uf);
 					}
 				}
 			}
@@ -710,8 +708,8 @@ public class RssFeedCollection : System.Collections.CollectionBase
 		try{
 			int index=0;
 			if(releasestate != null){
-				for(int i=0;i<list.Count;i++){
-					if(list[i].ReleaseState == releasestate){
+				for(int i=0;i<List.Count;i++){
+					if(((UpdateFeedInfo)List[i]).ReleaseState == releasestate){
 						index = i;
 						break;
 					}
