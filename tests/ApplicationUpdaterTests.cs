@@ -10,6 +10,7 @@ public class ApplicationUpdaterTests
 {
 	static readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "updater-tests")).FullName;
 	static readonly string config = Path.Combine(Application.StartupPath, Core.configfile);
+	const string downloadText = "MyApp 2.0.0.0";
 
 	static string Feed(string title, string enclosure = "file:///myapp/MyApp-2.0.0.0.zip")
 	{
@@ -119,7 +120,7 @@ public class ApplicationUpdaterTests
 	public void DownloadsLandInUpdates()
 	{
 		string download = Path.Combine(folder, "MyApp-2.0.0.0.zip");
-		File.WriteAllText(download, "MyApp 2.0.0.0");
+		File.WriteAllText(download, downloadText);
 		string url = new Uri(download).AbsoluteUri;
 		ApplicationUpdater updater = Updater("Drupal", Feed("MyApp stable (2.0.0.0)", url));
 		// Without a newer version DownloadNewVersion shows a modal box, which no test may wait on.
@@ -135,8 +136,8 @@ public class ApplicationUpdaterTests
 		if (File.Exists(file))
 			File.Delete(file);
 		download();
-		for (int wait = 0; wait < 100 && !(File.Exists(file) && new FileInfo(file).Length == 13); wait++)
+		for (int wait = 0; wait < 100 && !(File.Exists(file) && new FileInfo(file).Length == downloadText.Length); wait++)
 			Thread.Sleep(100);
-		Assert.Equal("MyApp 2.0.0.0", File.ReadAllText(file));
+		Assert.Equal(downloadText, File.ReadAllText(file));
 	}
 }
