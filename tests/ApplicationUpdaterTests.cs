@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using RSSApplicationUpdater;
@@ -45,6 +49,7 @@ public class ApplicationUpdaterTests
 	public void SavedConfigIsReadByTheNextUpdater()
 	{
 		ApplicationUpdater updater = FirstStarts();
+		Assert.Equal("Drupal", updater.properties.CMS);
 		updater.properties.URI = "file:///myapp/feed.xml";
 		updater.properties.CMS = "SourceForge";
 		updater.properties.Feed_List_File = "feeds.txt";
@@ -94,8 +99,9 @@ public class ApplicationUpdaterTests
 	{
 		ApplicationUpdater updater = Updater("Drupal", null);
 		updater.properties.Feed_List_File = Path.Combine(folder, "feeds.txt");
-		File.WriteAllText(updater.properties.Feed_List_File, "stable #file:///myapp/stable.xml\nbeta #file:///myapp/beta.xml\n");
+		File.WriteAllText(updater.properties.Feed_List_File, "stable #file:///myapp/stable.xml\nbeta #file:///myapp/beta.xml\nstable #file:///myapp/mirror.xml\n");
 		RssFeedCollection feeds = updater.GetFeedRleasesColction();
+		feeds.Remove("stable", "file:///myapp/mirror.xml");
 		Assert.Equal(new[] { "stable file:///myapp/stable.xml", "beta file:///myapp/beta.xml" },
 			feeds.Cast<UpdateFeedInfo>().Select(feed => feed.ReleaseState + " " + feed.Feed));
 		Assert.Equal(1, feeds.IndexOf("beta"));
@@ -110,6 +116,7 @@ public class ApplicationUpdaterTests
 		Assert.Equal("http://localhost/myapp/2.0", item.Link);
 		Assert.Equal("file:///myapp/MyApp-2.0.0.0.zip", item.Enclosure_url);
 		Assert.Equal(2, RssFeed.FromText(File.ReadAllText(Path.Combine(folder, "feed.xml"))).MainChannel.Items.Count);
+		Assert.Null(RssFeed.FromText("<feed><title>Not RSS</title></feed>").MainChannel);
 
 		int before = Log.Entries("RSSApplicationUpdater");
 		Assert.Null(RssFeed.FromText("no feed here"));
@@ -128,6 +135,38 @@ public class ApplicationUpdaterTests
 		Downloaded(updater.DownloadNewVersion);
 		Downloaded(() => updater.DownloadNewVersionFromFeed(url));
 		Downloaded(() => { updater.DownloadNewVersion2(); updater.DownloadFileVersion(url); });
+	}
+
+	[Fact]
+	public void DownloadCutOffMidwayIsReportedAndNotStarted()
+	{
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		server.BeginAcceptSocket(result => {
+			using (Socket client = server.EndAcceptSocket(result)) {
+				client.Receive(new byte[4096]);
+				client.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100000\r\n\r\n" + downloadText));
+				Thread.Sleep(500);
+				client.LingerState = new LingerOption(true, 0);
+			}
+		}, null);
+		new ApplicationUpdater(false).DownloadNewVersionFromFeed("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/MyApp-2.0.0.0.zip");
+		// The failure is shown in a modal box, which a timer in the box's loop reads and closes.
+		string shown = null;
+		System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 };
+		closer.Tick += delegate {
+			Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.GetType().Name == "MessageBoxForm");
+			if (box != null) {
+				shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+				box.Close();
+			}
+		};
+		closer.Start();
+		for (int wait = 0; wait < 100 && shown == null; wait++, Thread.Sleep(100))
+			Application.DoEvents();
+		closer.Stop();
+		server.Stop();
+		Assert.Contains("transport connection", shown);
 	}
 
 	static void Downloaded(Action download)

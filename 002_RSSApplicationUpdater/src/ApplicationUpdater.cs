@@ -100,7 +100,7 @@ namespace RSSApplicationUpdater
 
 					if(dt.Columns.Contains(cells[3])){
 						index = dt.Columns.IndexOf (cells [3]);
-						if(_values[index]!=null){
+						if(_values[index]!=DBNull.Value){
 							prop.CMS = Convert.ToString (_values[index]);
 						}
 						else{
@@ -162,7 +162,7 @@ namespace RSSApplicationUpdater
 		    try{
 				GetTheFeed ();
 
-				if (updFedd.MainChannel != null) {//if we have rss feeds from the drupal.org setup
+				if (updFedd != null && updFedd.MainChannel != null) {//if we have rss feeds from the drupal.org setup
 					rssChannel = updFedd.MainChannel;
 					if (prop.CMS ==  enumCms.Drupal.ToString()) {
 						if (rssChannel != null && applicationVerForUpd != null) {
@@ -298,7 +298,7 @@ namespace RSSApplicationUpdater
 							}
 						}
 					}else if(prop.CMS == enumCms.SourceForge.ToString()){
-						if (rssChannel != null || (applicationVerForUpd != null)) {
+						if (rssChannel != null && (applicationVerForUpd != null)) {
 							foreach (RssItem item in rssChannel.Items) {
 								int index = item.Title.LastIndexOf ("[");
 								int lsindex = item.Title.LastIndexOf ("]");
@@ -336,7 +336,7 @@ namespace RSSApplicationUpdater
 							}//if-3
 						}//if-1
 					}else if(prop.CMS == enumCms.codeplex.ToString()){
-						if (rssChannel != null || (applicationVerForUpd != null)) {
+						if (rssChannel != null && (applicationVerForUpd != null)) {
 							foreach (RssItem item in rssChannel.Items) {
 								int index = item.Title.LastIndexOf ("[");
 								int lsindex = item.Title.LastIndexOf ("]");
@@ -539,7 +539,9 @@ namespace RSSApplicationUpdater
 		   try{
 				progrsdilog.Close ();
 
-				if (currentfileDownload != null && File.Exists (currentfileDownload)) {
+				if (ev.Error != null)
+					errorreport (ev.Error);
+				else if (currentfileDownload != null && File.Exists (currentfileDownload)) {
 					Process.Start (currentfileDownload);
 					MessageBox.Show ("Download Completed \nNow The Application will close and the update will be installed.");
 					Application.Exit ();
@@ -606,10 +608,11 @@ namespace RSSApplicationUpdater
 
 				if (prop.Feed_List_File != null && File.Exists (prop.Feed_List_File)) {
 					result = new RssFeedCollection ();
-					StreamReader sr = new StreamReader (prop.Feed_List_File);
+					using (StreamReader sr = new StreamReader (prop.Feed_List_File)) {
 					string stemp;
 					while ((stemp = sr.ReadLine ()) != null) {
 						result.Add (stemp.Substring (0, stemp.IndexOf ('#') - 1), stemp.Substring (stemp.IndexOf ('#') + 1));
+					}
 					}
 				}
 				return result;
@@ -692,7 +695,7 @@ public class RssFeedCollection : System.Collections.CollectionBase
 		try{
 			if(feed != null && releasestate != null){
 				foreach(UpdateFeedInfo uf in new System.Collections.ArrayList(List)){
-					if(uf.Feed == feed || uf.ReleaseState == releasestate ){
+					if(uf.Feed == feed && uf.ReleaseState == releasestate ){
 						List.Remove(uf);
 					}
 				}
@@ -706,7 +709,7 @@ public class RssFeedCollection : System.Collections.CollectionBase
 	/// </summary>
 	public int IndexOf (string releasestate){
 		try{
-			int index=0;
+			int index=-1;
 			if(releasestate != null){
 				for(int i=0;i<List.Count;i++){
 					if(((UpdateFeedInfo)List[i]).ReleaseState == releasestate){

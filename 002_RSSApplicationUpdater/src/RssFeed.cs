@@ -14,9 +14,8 @@ namespace RSSApplicationUpdater
 		}
 		
 		public RssChannel MainChannel {
-			// Throws ArgumentOutOfRangeException when there are no channels, such as when no rss
-			// root was found.
-			get { return Channels[0]; }
+			// Null when there are no channels, such as when no rss root was found.
+			get { return channels.Count > 0 ? channels[0] : null; }
 		}
 		
 		private RssFeed(XmlNode xmlNode)
