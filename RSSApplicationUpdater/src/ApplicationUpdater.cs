@@ -396,13 +396,13 @@ namespace RSSApplicationUpdater
 				if (NewDownloadLink != null) {
 					string NewDownloadFileName = System.IO.Path.GetFileName (NewDownloadLink);
 
-					if (!Directory.Exists (Application.StartupPath + @"\Updates")) {
-						Directory.CreateDirectory (Application.StartupPath + @"\Updates");
+					if (!Directory.Exists (Application.StartupPath + @"\" + updatesfolder)) {
+						Directory.CreateDirectory (Application.StartupPath + @"\" + updatesfolder);
 					}
 
 					if (NewDownloadFileName != null) {
-						if (File.Exists (Application.StartupPath + @"\Updates\" + NewDownloadFileName)) {
-							File.Delete (Application.StartupPath + @"\Updates\" + NewDownloadFileName);
+						if (File.Exists (Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName)) {
+							File.Delete (Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName);
 						}
 
 						Uri URI = new Uri (NewDownloadLink);
@@ -412,11 +412,11 @@ namespace RSSApplicationUpdater
 						progrsdilog.Text = "RSS File Application Updater";
 						progrsdilog.Show ();
 
-						clent.DownloadFileAsync (URI, Application.StartupPath + @"\Updates\" + NewDownloadFileName);
+						clent.DownloadFileAsync (URI, Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName);
 						clent.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler (Webclient_Progresschanged);
 						clent.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler (Webclient_FileCompleted);
 
-						currentfileDownload = Application.StartupPath + @"\Updates\" + NewDownloadFileName;
+						currentfileDownload = Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName;
 
 					}
 				}
@@ -450,15 +450,15 @@ namespace RSSApplicationUpdater
 
 					#region subDir
 
-					if (!Directory.Exists (Application.StartupPath + @"\Updates")) {
-						Directory.CreateDirectory (Application.StartupPath + @"\Updates");
+					if (!Directory.Exists (Application.StartupPath + @"\" + updatesfolder)) {
+						Directory.CreateDirectory (Application.StartupPath + @"\" + updatesfolder);
 					}
 
 					#endregion
 		
 					if (NewDownloadFileName != null) {
-						if (File.Exists (Application.StartupPath + @"\Updates\" + NewDownloadFileName)) {
-							File.Delete (Application.StartupPath + @"\Updates\" + NewDownloadFileName);
+						if (File.Exists (Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName)) {
+							File.Delete (Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName);
 						}
 
 						Uri URI = new Uri (Feedurl);
@@ -468,11 +468,11 @@ namespace RSSApplicationUpdater
 						progrsdilog.Text = "RSS File Application Updater";
 						progrsdilog.Show ();
 
-						clent.DownloadFileAsync (URI, Application.StartupPath + @"\Updates\" + NewDownloadFileName);
+						clent.DownloadFileAsync (URI, Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName);
 						clent.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler (Webclient_Progresschanged);
 						clent.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler (Webclient_FileCompleted);
 
-						currentfileDownload = Application.StartupPath + @"\Updates\" + NewDownloadFileName;
+						currentfileDownload = Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName;
 					}
 				}else {
 					MessageBox.Show ("No Update is available");
@@ -500,15 +500,15 @@ namespace RSSApplicationUpdater
 				if (url != null) {
 					fileName = Path.GetFileName (url);
 
-					if (!Directory.Exists (Application.StartupPath + @"\Updates")) {
-						Directory.CreateDirectory (Application.StartupPath + @"\Updates");
+					if (!Directory.Exists (Application.StartupPath + @"\" + updatesfolder)) {
+						Directory.CreateDirectory (Application.StartupPath + @"\" + updatesfolder);
 					}
 		
 					if (fileName != null) {
 						Uri URI = new Uri (url);
 
 						webclientObj = new System.Net.WebClient ();
-						webclientObj.DownloadFileAsync (URI, Application.StartupPath + @"\Updates\" + fileName);
+						webclientObj.DownloadFileAsync (URI, Application.StartupPath + @"\" + updatesfolder + @"\" + fileName);
 
 						progrsdilog.Text = "RSS  Application Updater";
 						progrsdilog.Show ();
@@ -516,7 +516,7 @@ namespace RSSApplicationUpdater
 						webclientObj.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler (Webclient_Progresschanged);
 						webclientObj.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler (Webclient_FileCompleted);
 
-						currentfileDownload = Application.StartupPath + @"\Updates\" + fileName;
+						currentfileDownload = Application.StartupPath + @"\" + updatesfolder + @"\" + fileName;
 					}
 				}
 			}catch(Exception ex){
@@ -576,8 +576,8 @@ namespace RSSApplicationUpdater
 
 					set.Tables [0].Rows [0].ItemArray = ItemsArray;
 
-						if (File.Exists (Application.StartupPath + "\\updater.xml")) {
-							ado.SaveTable (set, Application.StartupPath + "\\updater.xml", 0, Application.ProductName + " - " + Application.ProductVersion);
+						if (File.Exists (Application.StartupPath + @"\" + configfile)) {
+							ado.SaveTable (set, Application.StartupPath + @"\" + configfile, 0, Application.ProductName + " - " + Application.ProductVersion);
 						}
 				}
 			}catch(Exception ex){

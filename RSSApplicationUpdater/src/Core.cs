@@ -60,18 +60,16 @@ public class Core
 		
 		try
 		{
-			string pathJustForSure = Application.StartupPath;
-			
 			// The config path is fixed to the startup folder, not the working directory.
-			if(File.Exists(Application.StartupPath + @"\" + configfile) == true){
+			if(File.Exists(Application.StartupPath + @"\" + configfile)){
 
-				ado.AttachDataBaseinDataSet(Core.set, pathJustForSure + @"\" + configfile);
+				ado.AttachDataBaseinDataSet(Core.set, Application.StartupPath + @"\" + configfile);
 			}
 				
 			else 
 			{
 				// A newly created file is not attached to set during this call.
-				ado.TableCreation(pathJustForSure + @"\" + configfile, Core.cells, 
+				ado.TableCreation(Application.StartupPath + @"\" + configfile, Core.cells, 
 				                  Application.ProductName + " - "+
 			                           Application.ProductVersion);
 				
