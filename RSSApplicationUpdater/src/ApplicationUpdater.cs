@@ -28,8 +28,8 @@ namespace RSSApplicationUpdater
 
 		private string feeduri;
 		private static string applicationVerForUpd;
-		private RssFeed updFedd;
-		private ProgressDialog progrsdilog;
+		private RssFeed updateFeed;
+		private ProgressDialog progressDialog;
 		public static System.Net.WebClient clent;
 		private string currentfileDownload;
 		private Properties prop = new Properties();
@@ -133,7 +133,7 @@ namespace RSSApplicationUpdater
 		{
 		  try{
 				if (prop.URI != null)
-					updFedd = RssFeed.FromUri (prop.URI);
+					updateFeed = RssFeed.FromUri (prop.URI);
 		  }catch(Exception ex){
 			errorreport(ex);
 		  }
@@ -162,8 +162,8 @@ namespace RSSApplicationUpdater
 		    try{
 				GetTheFeed ();
 
-				if (updFedd != null && updFedd.MainChannel != null) {//if we have rss feeds from the drupal.org setup
-					rssChannel = updFedd.MainChannel;
+				if (updateFeed != null && updateFeed.MainChannel != null) {//if we have rss feeds from the drupal.org setup
+					rssChannel = updateFeed.MainChannel;
 					if (prop.CMS ==  enumCms.Drupal.ToString()) {
 						if (rssChannel != null && applicationVerForUpd != null) {
 							foreach (RssItem item in rssChannel.Items) {
@@ -250,8 +250,8 @@ namespace RSSApplicationUpdater
 
 				GetTheFeed ();
 
-				if ((updFedd != null) && (updFedd.MainChannel != null)) {
-					RssChannel rssChannel = updFedd.MainChannel;
+				if ((updateFeed != null) && (updateFeed.MainChannel != null)) {
+					RssChannel rssChannel = updateFeed.MainChannel;
 					if (prop.CMS == enumCms.Drupal.ToString()) {
 						if (rssChannel != null && (applicationVerForUpd != null)) {
 							foreach (RssItem item in rssChannel.Items) {
@@ -292,9 +292,9 @@ namespace RSSApplicationUpdater
 
 								clent = new System.Net.WebClient ();
 
-								WebBrowser sbr = new WebBrowser (result);
-								sbr.Article_RSS = result;
-								sbr.Show ();
+								WebBrowser browser = new WebBrowser (result);
+								browser.Article_RSS = result;
+								browser.Show ();
 							}
 						}
 					}else if(prop.CMS == enumCms.SourceForge.ToString()){
@@ -330,9 +330,9 @@ namespace RSSApplicationUpdater
 							}//foreach
 							if (result != null) {
 
-								WebBrowser sbr = new WebBrowser (result);
-								sbr.Article_RSS = result;
-								sbr.Show ();
+								WebBrowser browser = new WebBrowser (result);
+								browser.Article_RSS = result;
+								browser.Show ();
 							}//if-3
 						}//if-1
 					}else if(prop.CMS == enumCms.codeplex.ToString()){
@@ -368,9 +368,9 @@ namespace RSSApplicationUpdater
 								}//if-2
 							}//foreach
 						if (result != null) {
-							WebBrowser sbr = new WebBrowser (result);
-							sbr.Article_RSS = result;
-							sbr.Show ();
+							WebBrowser browser = new WebBrowser (result);
+							browser.Article_RSS = result;
+							browser.Show ();
 							}//if-3
 						}//if-1
 					}
@@ -408,9 +408,9 @@ namespace RSSApplicationUpdater
 						Uri URI = new Uri (NewDownloadLink);
 						clent = new System.Net.WebClient ();
 
-						progrsdilog = new ProgressDialog ();
-						progrsdilog.Text = "RSS File Application Updater";
-						progrsdilog.Show ();
+						progressDialog = new ProgressDialog ();
+						progressDialog.Text = "RSS File Application Updater";
+						progressDialog.Show ();
 
 						clent.DownloadFileAsync (URI, Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName);
 						clent.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler (Webclient_Progresschanged);
@@ -464,9 +464,9 @@ namespace RSSApplicationUpdater
 						Uri URI = new Uri (Feedurl);
 						clent = new System.Net.WebClient ();
 
-						progrsdilog = new ProgressDialog ();
-						progrsdilog.Text = "RSS File Application Updater";
-						progrsdilog.Show ();
+						progressDialog = new ProgressDialog ();
+						progressDialog.Text = "RSS File Application Updater";
+						progressDialog.Show ();
 
 						clent.DownloadFileAsync (URI, Application.StartupPath + @"\" + updatesfolder + @"\" + NewDownloadFileName);
 						clent.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler (Webclient_Progresschanged);
@@ -485,8 +485,8 @@ namespace RSSApplicationUpdater
 		public void DownloadNewVersion2 ()
 		{
 		   try{
-				progrsdilog = new ProgressDialog (true);
-				progrsdilog.Show ();
+				progressDialog = new ProgressDialog (true);
+				progressDialog.Show ();
 		   }catch(Exception ex){
 			errorreport(ex);
 		  }
@@ -510,8 +510,8 @@ namespace RSSApplicationUpdater
 						webclientObj = new System.Net.WebClient ();
 						webclientObj.DownloadFileAsync (URI, Application.StartupPath + @"\" + updatesfolder + @"\" + fileName);
 
-						progrsdilog.Text = "RSS  Application Updater";
-						progrsdilog.Show ();
+						progressDialog.Text = "RSS  Application Updater";
+						progressDialog.Show ();
 
 						webclientObj.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler (Webclient_Progresschanged);
 						webclientObj.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler (Webclient_FileCompleted);
@@ -527,8 +527,8 @@ namespace RSSApplicationUpdater
 		private void Webclient_Progresschanged (object sender, System.Net.DownloadProgressChangedEventArgs ev)
 		{
 		   try{
-				progrsdilog.Text = "RSS  Application Updater : " + ev.ProgressPercentage + " %";
-				progrsdilog.progressBar.Value = ev.ProgressPercentage;
+				progressDialog.Text = "RSS  Application Updater : " + ev.ProgressPercentage + " %";
+				progressDialog.progressBar.Value = ev.ProgressPercentage;
 		   }catch(Exception ex){
 			errorreport(ex);
 		  }
@@ -537,7 +537,7 @@ namespace RSSApplicationUpdater
 		private void Webclient_FileCompleted (object sender, System.ComponentModel.AsyncCompletedEventArgs ev)
 		{
 		   try{
-				progrsdilog.Close ();
+				progressDialog.Close ();
 
 				if (ev.Error != null)
 					errorreport (ev.Error);
@@ -609,9 +609,9 @@ namespace RSSApplicationUpdater
 				if (prop.Feed_List_File != null && File.Exists (prop.Feed_List_File)) {
 					result = new RssFeedCollection ();
 					using (StreamReader sr = new StreamReader (prop.Feed_List_File)) {
-					string stemp;
-					while ((stemp = sr.ReadLine ()) != null) {
-						result.Add (stemp.Substring (0, stemp.IndexOf ('#') - 1), stemp.Substring (stemp.IndexOf ('#') + 1));
+					string line;
+					while ((line = sr.ReadLine ()) != null) {
+						result.Add (line.Substring (0, line.IndexOf ('#') - 1), line.Substring (line.IndexOf ('#') + 1));
 					}
 					}
 				}

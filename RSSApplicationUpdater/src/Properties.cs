@@ -16,10 +16,10 @@ namespace RSSApplicationUpdater
 			get{return uri;}
 		}
 		
-		private string appforupd;
+		private string applicationName;
 		public string ApplicationName{
-			set{appforupd=value;}
-			get{return appforupd;}
+			set{applicationName=value;}
+			get{return applicationName;}
 		}
 		
 		private string release_state;

@@ -29,21 +29,21 @@ namespace RSSApplicationUpdater
 		internal RssItem(XmlNode itemNode)
 		{
 			try{
-				XmlNode titleNode;
-				titleNode = itemNode.SelectSingleNode("title");
+				XmlNode node;
+				node = itemNode.SelectSingleNode("title");
 				
-				if(titleNode!=null) this.title = titleNode.InnerText;
+				if(node!=null) this.title = node.InnerText;
 				
-				titleNode = itemNode.SelectSingleNode("description");
-				if(titleNode!= null) this.description = titleNode.InnerText;
+				node = itemNode.SelectSingleNode("description");
+				if(node!= null) this.description = node.InnerText;
 				
-				titleNode = itemNode.SelectSingleNode("link");
-				if(titleNode!= null) this.link = titleNode.InnerText;
+				node = itemNode.SelectSingleNode("link");
+				if(node!= null) this.link = node.InnerText;
 				
 				// An enclosure without a url attribute throws here. The title, description and
 				// link read above keep their values.
-				titleNode = itemNode.SelectSingleNode("enclosure");
-				if(titleNode!=null) this.enclosure_url = titleNode.Attributes["url"].Value;
+				node = itemNode.SelectSingleNode("enclosure");
+				if(node!=null) this.enclosure_url = node.Attributes["url"].Value;
 			}catch(Exception ex){	
 				
 				Core.errorreport(ex);

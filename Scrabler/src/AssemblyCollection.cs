@@ -13,7 +13,7 @@ namespace Scrabler
         /// Script infos are kept apart from the inner assembly list. Add appends to both lists in
         /// the same call.
         /// </summary>
-        List<ScriptInfo> scripinfCol = new List<ScriptInfo>();
+        List<ScriptInfo> scriptInfos = new List<ScriptInfo>();
         /// <summary>
         /// Adds assembly to collection
         /// </summary>
@@ -27,7 +27,7 @@ namespace Scrabler
                 if (assembly != null && scrinf != null)
                 {
                     List.Add(assembly);
-                    scripinfCol.Add(scrinf);
+                    scriptInfos.Add(scrinf);
                 }
             }
             catch (Exception exc)
@@ -62,15 +62,15 @@ namespace Scrabler
         /// <summary>
         /// Returns the index of the assembly
         /// </summary>
-        /// <param name="assmbly">assembly</param>
+        /// <param name="assembly">assembly</param>
         /// <returns>index</returns>
-        public int IndexOf(Assembly assmbly)
+        public int IndexOf(Assembly assembly)
         {
             try
             {
                 int i = -1;
-                if (assmbly != null)
-                    i = List.IndexOf(assmbly);
+                if (assembly != null)
+                    i = List.IndexOf(assembly);
                 return i;
             }
             catch (Exception exc)
@@ -93,9 +93,9 @@ namespace Scrabler
                 {
                     List.Remove(assembly);
                     Type[] t;
-                    // The loop walks a copy so that removing entries from scripinfCol inside it
+                    // The loop walks a copy so that removing entries from scriptInfos inside it
                     // does not break the enumeration.
-                    foreach (ScriptInfo item in scripinfCol.ToArray())
+                    foreach (ScriptInfo item in scriptInfos.ToArray())
                     {
                         // now check if this scrinfo belongs to the provided assembly
                         t = assembly.GetTypes();
@@ -103,7 +103,7 @@ namespace Scrabler
                         // namespace of the first type the assembly returns, and every matching
                         // entry is removed, not just the first.
                         if (item.Title == t[0].Namespace)
-                            scripinfCol.Remove(item);
+                            scriptInfos.Remove(item);
                     }
                 }
             }
@@ -269,8 +269,8 @@ namespace Scrabler
             {
                 // This returns the live list, so changes the caller makes to it change this
                 // collection.
-                if (scripinfCol != null)
-                    return scripinfCol;
+                if (scriptInfos != null)
+                    return scriptInfos;
                 else
                     return null;
             }
