@@ -49,13 +49,8 @@ namespace Feedback_Sender
 		{
 			try
 			{
-			
-			string str =null;
-			
 			// Reports this plug-in assembly's version, not the host's.
-			str=GetType().Assembly.GetName().Version.ToString();
-
-			return str;
+			return GetType().Assembly.GetName().Version.ToString();
 			}
 			catch(Exception e)
 			{

@@ -5,7 +5,6 @@ using TheDarkOwlLogger;
 using System.Reflection;
 using System.Diagnostics;
 using System.Data;
-using RSSApplicationUpdater;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -496,7 +495,7 @@ namespace RSSApplicationUpdater
 		{
 			try{
 				string fileName;
-				System.Net.WebClient webclientObj = new System.Net.WebClient ();
+				System.Net.WebClient webclientObj;
 				if (url != null) {
 					fileName = Path.GetFileName (url);
 

@@ -269,10 +269,7 @@ namespace Scrabler
             {
                 // This returns the live list, so changes the caller makes to it change this
                 // collection.
-                if (scriptInfos != null)
-                    return scriptInfos;
-                else
-                    return null;
+                return scriptInfos;
             }
             catch (Exception exc)
             {
