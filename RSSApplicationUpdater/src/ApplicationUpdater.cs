@@ -25,7 +25,6 @@ namespace RSSApplicationUpdater
 	{
 		#region VARIABLES
 
-		private string feeduri;
 		private static string applicationVerForUpd;
 		private RssFeed updateFeed;
 		private ProgressDialog progressDialog;
